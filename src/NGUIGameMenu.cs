@@ -313,35 +313,39 @@ public class NGUIGameMenu : MonoBehaviour
 		{
 		case MenuState.MENU_DEAD_MATCH_JOIN:
 			{
-				buttonsActive = 3;
-				(menuButtons[0].additionalTarget as UILabel).text = "Join";
-				(menuButtons[1].additionalTarget as UILabel).text = "Options";
-				(menuButtons[2].additionalTarget as UILabel).text = "Leave Room";
-			}
-			break;
-		case MenuState.MENU_DEAD_MATCH:
-			{
-				buttonsActive = 3;
-				(menuButtons[0].additionalTarget as UILabel).text = "Resume";
-				(menuButtons[1].additionalTarget as UILabel).text = "Options";
-				(menuButtons[2].additionalTarget as UILabel).text = "Leave Room";
-			}
-			break;
-		case MenuState.MENU_TEAM_DEAD_MATCH_JOIN:
-			{
 				buttonsActive = 4;
-				(menuButtons[0].additionalTarget as UILabel).text = "Team A";
-				(menuButtons[1].additionalTarget as UILabel).text = "Team B";
+				(menuButtons[0].additionalTarget as UILabel).text = "Join";
+				(menuButtons[1].additionalTarget as UILabel).text = "Chat";
 				(menuButtons[2].additionalTarget as UILabel).text = "Options";
 				(menuButtons[3].additionalTarget as UILabel).text = "Leave Room";
 			}
 			break;
+		case MenuState.MENU_DEAD_MATCH:
+			{
+				buttonsActive = 4;
+				(menuButtons[0].additionalTarget as UILabel).text = "Resume";
+				(menuButtons[1].additionalTarget as UILabel).text = "Chat";
+				(menuButtons[2].additionalTarget as UILabel).text = "Options";
+				(menuButtons[3].additionalTarget as UILabel).text = "Leave Room";
+			}
+			break;
+		case MenuState.MENU_TEAM_DEAD_MATCH_JOIN:
+			{
+				buttonsActive = 5;
+				(menuButtons[0].additionalTarget as UILabel).text = "Team A";
+				(menuButtons[1].additionalTarget as UILabel).text = "Team B";
+				(menuButtons[2].additionalTarget as UILabel).text = "Chat";
+				(menuButtons[3].additionalTarget as UILabel).text = "Options";
+				(menuButtons[4].additionalTarget as UILabel).text = "Leave Room";
+			}
+			break;
 		case MenuState.MENU_TEAM_DEAD_MATCH:
 			{
-				buttonsActive = 3;
+				buttonsActive = 4;
 				(menuButtons[0].additionalTarget as UILabel).text = "Resume";
-				(menuButtons[1].additionalTarget as UILabel).text = "Options";
-				(menuButtons[2].additionalTarget as UILabel).text = "Leave Room";
+				(menuButtons[1].additionalTarget as UILabel).text = "Chat";
+				(menuButtons[2].additionalTarget as UILabel).text = "Options";
+				(menuButtons[3].additionalTarget as UILabel).text = "Leave Room";
 			}
 			break;
 		case MenuState.MENU_CHAT:

@@ -1,0 +1,5 @@
+public class GlobalManager
+{
+	public static string playerName = string.Empty;
+	public static GameManagerPhpService GameManagerService = new GameManagerPhpService();
+}
