@@ -5,10 +5,10 @@ public class AmmoDisplay : MonoBehaviour
 
 	static Color alfaColor = new Color (1, 1, 1, 0.9f);
 	/// <summary>
-	/// Computed once from the screen size when the class loads. At 1920x1080 this gives x 1708.8, y
-	/// 972, w 192, h 86.4.
+	/// Computed from the current screen size each time it is drawn. At 1920x1080 this gives x 1708.8,
+	/// y 972, w 192, h 86.4.
 	/// </summary>
-	static Rect ammoRect = new Rect((Screen.width - Screen.width * 0.11f),(Screen.height - Screen.height * 0.1f),(Screen.width * 0.1f),(Screen.height * 0.08f));
+	static Rect ammoRect { get { return new Rect((Screen.width - Screen.width * 0.11f),(Screen.height - Screen.height * 0.1f),(Screen.width * 0.1f),(Screen.height * 0.08f)); } }
 	public bool display = true;
 	public GUISkin guiStyle;
 	int bulletsLeft;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class ExplosionDamage : MonoBehaviour {
 	
@@ -15,8 +16,13 @@ public class ExplosionDamage : MonoBehaviour {
 		 Vector3  explosionPosition  =  transform.position;
 		Collider[] colliders =  Physics.OverlapSphere (explosionPosition, explosionRadius);
 
+		List<Transform> damaged = new List<Transform>();
 		foreach (Collider hit in colliders)
 		{
+			// A target built from several colliders takes the damage once.
+			if (damaged.Contains(hit.transform.root))
+				continue;
+			damaged.Add(hit.transform.root);
 			Vector3  closestPoint  =  hit.ClosestPointOnBounds(explosionPosition);  
 			float distance = Vector3.Distance(closestPoint, explosionPosition);
 			// Linear falloff from the nearest bounds point. With radius 5 and damage 100, a point
@@ -31,11 +37,13 @@ public class ExplosionDamage : MonoBehaviour {
 		}
 		colliders = null;
 		colliders =  Physics.OverlapSphere(explosionPosition, explosionRadius);
+		List<Rigidbody> pushed = new List<Rigidbody>();
 		foreach(Collider hit in colliders)
 			
 		{
-			if (hit.rigidbody)
+			if (hit.rigidbody && !pushed.Contains(hit.rigidbody))
 			{
+				pushed.Add(hit.rigidbody);
 				// An upwards modifier of 3 lifts targets as well as pushing them outward.
 				hit.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius,3.0f); 
 

@@ -8,7 +8,7 @@ public class Projectile : MonoBehaviour
 	public float destroyDelay;
 	public GameObject[] objectsToDestroy;
 	ContactPoint contact;
-	Quaternion rotation;
+	Quaternion rotation = Quaternion.identity;
 	[HideInInspector]
 	public bool isRemote;
 	// Use this for initialization

@@ -178,6 +178,10 @@ namespace UnityEngine
 					value.children.Add(this);
 			}
 		}
+		public Transform root
+		{
+			get { return parentTransform == null ? this : parentTransform.root; }
+		}
 		public void DetachChildren()
 		{
 			foreach (Transform child in children.ToArray())

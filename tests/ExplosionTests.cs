@@ -43,6 +43,12 @@ public class ExplosionTests
 		Scene.Frames(10);
 		Assert.False(grenade);
 		Assert.Single(Object.FindObjectsOfType<ExplosionDamage>());
+
+		Scene.SinglePlayer();
+		Projectile stray = Object.FindObjectsOfType<Projectile>().Single();
+		stray.rigidbody.velocity *= -1;
+		Scene.Frames(155);
+		Assert.Equal(Quaternion.identity, Object.FindObjectsOfType<ExplosionDamage>().Single().transform.rotation);
 	}
 
 	[Fact]
@@ -50,12 +56,16 @@ public class ExplosionTests
 	{
 		Engine.Reset();
 		Receiver receiver = Scene.Box("Target", new Vector3(2.5f, 0, 0), Vector3.zero).AddComponent<Receiver>();
+		Scene.Box("Arm", new Vector3(2.5f, 0, 0), Vector3.zero).transform.parent = receiver.transform;
 		Rigidbody crate = Scene.Box("Crate", new Vector3(0, 0, 2), new Vector3(1, 1, 1)).AddComponent<Rigidbody>();
+		crate.gameObject.AddComponent<BoxCollider>();
+		Rigidbody barrel = Scene.Box("Barrel", new Vector3(0, 0, -2), new Vector3(1, 1, 1)).AddComponent<Rigidbody>();
 		GameObject prefab = Scene.Explosion();
 		Object explosion = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
 		Scene.Frames(1);
 		Assert.Equal(50f, receiver.damage);
 		Assert.True(crate.velocity.z > 0 && crate.velocity.y > 0);
+		Assert.Equal(-barrel.velocity.z, crate.velocity.z);
 		prefab.GetComponent<ExplosionDamage>().isRemote = true;
 		Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
 		Scene.Frames(1);

@@ -12,6 +12,13 @@ public class PlayerTests
 		scene.Do("click Join");
 		Rect box = Engine.drawn.Single().rect;
 		Assert.Equal(new float[] { 1708.8f, 972f, 192f, 86.4f }, new float[] { box.x, box.y, box.width, box.height });
+		Screen.width = 1280;
+		Screen.height = 720;
+		Scene.Frames(1);
+		box = Engine.drawn.Single().rect;
+		Screen.width = 1920;
+		Screen.height = 1080;
+		Assert.Equal(new float[] { 128f, 57.6f }, new float[] { box.width, box.height });
 		Assert.Equal("30 | 4", Engine.drawn.Single().text);
 		scene.Do("key Alpha3");
 		Assert.Equal("5", Engine.drawn.Single().text);
