@@ -16,7 +16,7 @@ public class PlayerSpawnerSP : MonoBehaviour
 		if (GameObject.FindWithTag ("Player"))										// Delete current player
 			GameObject.DestroyImmediate (GameObject.FindWithTag ("Player"));
 		
-		GameObject clone = (GameObject) Instantiate(prefab, transform.position, transform.rotation);
+		Instantiate(prefab, transform.position, transform.rotation);
 	}
 	
 	void Start () 
