@@ -11,7 +11,6 @@ public class ExplosionDamage : MonoBehaviour {
 	[HideInInspector]
 	public bool isRemote;
 
-	GameObject player1;
 	IEnumerator  Start (){
 		 Vector3  explosionPosition  =  transform.position;
 		Collider[] colliders =  Physics.OverlapSphere (explosionPosition, explosionRadius);
@@ -35,7 +34,6 @@ public class ExplosionDamage : MonoBehaviour {
 			   hit.SendMessageUpwards ("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
 
 		}
-		colliders = null;
 		colliders =  Physics.OverlapSphere(explosionPosition, explosionRadius);
 		List<Rigidbody> pushed = new List<Rigidbody>();
 		foreach(Collider hit in colliders)
